@@ -502,6 +502,7 @@ public class GameMaster : MonoBehaviour
 
     private void PlayerSpawnpoint()
     {
+        PlayerHealth.transform.position = StartPoint.transform.position;
     }
 
     public void Continue()
