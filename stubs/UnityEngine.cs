@@ -225,7 +225,7 @@ namespace UnityEngine
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
             bool found = Directory.Exists(folder) && Directory.GetFiles(folder, path + ".*").Length > 0;
-            return found && systemTypeInstance == typeof(GameObject) ? new GameObject(path, false) : null;
+            return found && systemTypeInstance == typeof(GameObject) ? Engine.Prefab(path) : null;
         }
     }
 
@@ -333,6 +333,12 @@ namespace UnityEngine
                     coroutines.Remove(routine);
                 }
             }
+        }
+
+        /// <summary>A GameObject that stays out of the scene, as an asset or a prefab does.</summary>
+        public static GameObject Prefab(string name)
+        {
+            return new GameObject(name, false);
         }
 
         /// <summary>Ends the open scene: its objects and coroutines go.</summary>
