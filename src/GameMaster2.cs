@@ -257,7 +257,7 @@ public class GameMaster2: MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A finished video only logs here. GameOverResume is public and is not called from this class.
+	/// Only a finished video revives the player. A skip or a failure just logs.
 	/// </summary>
 	void HandleShowResult(ShowResult result)
 	{
@@ -265,7 +265,7 @@ public class GameMaster2: MonoBehaviour {
 		{
 		case ShowResult.Finished:
 			Debug.Log ("The ad was successfully shown.");
-			
+			GameOverResume();
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");
