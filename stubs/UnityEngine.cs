@@ -79,7 +79,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
 
-        public GameObject(string name = "New Game Object") : this(name, true)
+        public GameObject(string name) : this(name, true)
         {
         }
 
@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T { gameObject = this, name = name };
+            T component = new T { gameObject = this };
             components.Add(component);
             return component;
         }
@@ -170,7 +170,6 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
     }
 
     public struct Color
