@@ -275,9 +275,10 @@ public class GameMaster : MonoBehaviour
                 // The countdown only runs on the gameplay panel and uses scaled time, so it also
                 // halts while timeScale is 0.
                 TimeLeft -= Time.deltaTime;
-                float minutes = Mathf.Floor(TimeLeft / 60);
-                float seconds = TimeLeft % 60;
-                // The 00 format rounds the float seconds. For example, 125.6 s shows "02:06".
+                float minutes = Mathf.Floor(Mathf.Round(TimeLeft) / 60);
+                float seconds = Mathf.Round(TimeLeft) % 60;
+                // Both come from the time rounded to whole seconds. For example, 125.6 s shows
+                // "02:06" and 119.7 s "02:00".
                 TimerTex.text = string.Format("{0:00}:{1:00}", minutes, seconds);
                 enemyLeft.text = totalEnemy.ToString();
                 break;
@@ -555,11 +556,11 @@ public class GameMaster : MonoBehaviour
     {
         // Tops hit points up to exactly 100; for example, 3.5 + 96.5.
         PlayerHealth.hitPoints += (100 - PlayerHealth.hitPoints);
-        // Audio stays muted after the revive until Resume or SettingBackClicked unmutes it.
+        // Sound comes back with the revive.
         AudioSource[] allAudioSources = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audio in allAudioSources)
         {
-            audio.mute = true;
+            audio.mute = false;
         }
         Time.timeScale = 1;
         PlayerHealth.transform.position = StartPoint.transform.position;

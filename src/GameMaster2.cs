@@ -118,8 +118,8 @@ public class GameMaster2: MonoBehaviour {
 			PausePanel.gameObject.SetActive (false);
 			GameOverPanel.gameObject.SetActive (true);
 			Time.timeScale = 0;	
-			// On entering game over, this mutes all audio and calls ShowRewardedAd once.
-			// WaitFroWhile has already called it just before switching here.
+			// On entering game over, this mutes all audio once. WaitFroWhile has already offered
+			// the rewarded ad just before switching here.
 			if (togle) {
 				
 				AudioSource[] allAudioSources = FindObjectsOfType<AudioSource> ();
@@ -127,7 +127,6 @@ public class GameMaster2: MonoBehaviour {
 					audio.mute = true;
 				}
 				if (togle) {
-					ShowRewardedAd();
 
 					togle = false;
 				}
@@ -286,7 +285,7 @@ public class GameMaster2: MonoBehaviour {
 		PlayerHealth.hitPoints += (100 - PlayerHealth.hitPoints);
 		AudioSource[] allAudioSources = FindObjectsOfType<AudioSource> ();
 		foreach (AudioSource audio in allAudioSources) {
-			audio.mute  = true;
+			audio.mute  = false;
 		}
 		Time.timeScale = 1;
 		PlayerHealth.transform.position = StartPoint.transform.position;

@@ -247,6 +247,11 @@ namespace UnityEngine
         {
             return (float)Math.Floor(f);
         }
+
+        public static float Round(float f)
+        {
+            return (float)Math.Round(f);
+        }
     }
 
     public static class Application

@@ -131,7 +131,7 @@ public class MissionTests : Play
     {
         Open("mission", "3", "1");
         Type("ClickHereToContinue", "hit 96", "wait 0.02", "ShowRewardedAd");
-        Has(Type("wait 0.04"), "panel=GamePlayPanel", "shown=GamePlayPanel", "timeScale=1", "health=100", "player=10,0,10");
+        Has(Type("wait 0.04"), "panel=GamePlayPanel", "shown=GamePlayPanel", "timeScale=1", "health=100", "muted=no", "player=10,0,10");
     }
 
     [Fact]

@@ -30,7 +30,7 @@ public class SurvivalTests : Play
         Has(Type("ClickHereToContinue", "hit 95", "wait 1.9"), "panel=GamePlayPanel");
         Assert.Equal(0, Logged("Unity ad shown: rewardedVideo"));
         Has(Type("wait 0.2"), "panel=GameOverPanel", "shown=GameOverPanel", "timeScale=0", "muted=yes", "health=5");
-        Assert.Equal(2, Logged("Unity ad shown: rewardedVideo"));
+        Assert.Equal(1, Logged("Unity ad shown: rewardedVideo"));
     }
 
     [Fact]
@@ -41,9 +41,9 @@ public class SurvivalTests : Play
         Type("ClickHereToContinue");
         for (int death = 1; death <= 2; death++)
         {
-            Has(Type("hit 95", "wait 2.2"), "panel=GamePlayPanel", "shown=GamePlayPanel", "timeScale=1", "health=100", "player=10,0,10", "fades=1");
+            Has(Type("hit 95", "wait 2.2"), "panel=GamePlayPanel", "shown=GamePlayPanel", "timeScale=1", "health=100", "muted=no", "player=10,0,10", "fades=1");
         }
-        Assert.Equal(3, Logged("Unity ad shown: rewardedVideo"));
+        Assert.Equal(2, Logged("Unity ad shown: rewardedVideo"));
         LevelLoadFade fade = Object.FindObjectOfType<LevelLoadFade>();
         Assert.NotSame(opening, fade);
         Assert.Equal((2.2f, Color.black), (fade.fadeLength, fade.fadeColor));
