@@ -126,10 +126,6 @@ public class GameMaster2: MonoBehaviour {
 				foreach (AudioSource audio in allAudioSources) {
 					audio.mute = true;
 				}
-				if (togle) {
-
-					togle = false;
-				}
 				togle = false;
 			}
 			
