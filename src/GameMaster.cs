@@ -242,11 +242,10 @@ public class GameMaster : MonoBehaviour
     void Update()
     {
         health = PlayerHealth.hitPoints;
-        float control = PlayerHealth.hitPoints;
         // fillAmount takes 0 to 1, so hit points are read as out of 100. For example, 73.6 fills
         // 0.736 and displays "73".
-        healthimage.fillAmount = control / 100;
-        HealthText.text = Mathf.Floor(control).ToString();
+        healthimage.fillAmount = health / 100;
+        HealthText.text = Mathf.Floor(health).ToString();
 
         // Death counts from 5.1 hit points, not 0. A loss only applies while enemies remain, so
         // the timer running out after the last kill is not a game over.

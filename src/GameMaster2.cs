@@ -90,9 +90,8 @@ public class GameMaster2: MonoBehaviour {
 
 		health = PlayerHealth.hitPoints;
 
-		float control = PlayerHealth.hitPoints;
-		healthimage.fillAmount =control / 100;
-		HealthText.text = Mathf.Floor (control).ToString ();
+		healthimage.fillAmount =health / 100;
+		HealthText.text = Mathf.Floor (health).ToString ();
 		// Uses the same 5.1 hit point death threshold as the mission mode.
 		if (health < 5.1 && !once) {
 			StartCoroutine("WaitFroWhile");
