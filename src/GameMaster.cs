@@ -471,10 +471,10 @@ public class GameMaster : MonoBehaviour
     /// </summary>
     public void Restart()
     {
-        AudioListener[] ala = FindObjectsOfType<AudioListener>();
-        foreach (AudioListener alas in ala)
+        AudioListener[] allAudioListeners = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener listener in allAudioListeners)
         {
-            alas.enabled = true;
+            listener.enabled = true;
         }
         ShowAds();
         Time.timeScale = 1;
@@ -483,10 +483,10 @@ public class GameMaster : MonoBehaviour
 
     public void MenuBack()
     {
-        AudioListener[] ala = FindObjectsOfType<AudioListener>();
-        foreach (AudioListener alas in ala)
+        AudioListener[] allAudioListeners = FindObjectsOfType<AudioListener>();
+        foreach (AudioListener listener in allAudioListeners)
         {
-            alas.enabled = true;
+            listener.enabled = true;
         }
         ShowAds();
         Time.timeScale = 1;

@@ -200,9 +200,9 @@ public class GameMaster2: MonoBehaviour {
 	
 	public void Restart()
 	{
-		AudioListener[] ala = FindObjectsOfType<AudioListener> ();
-		foreach (AudioListener alas in ala) {
-			alas.enabled = true;
+		AudioListener[] allAudioListeners = FindObjectsOfType<AudioListener> ();
+		foreach (AudioListener listener in allAudioListeners) {
+			listener.enabled = true;
 		}
 		ShowAds ();
 		Time.timeScale = 1;
@@ -212,9 +212,9 @@ public class GameMaster2: MonoBehaviour {
 	
 	public void MenuBack()
 	{
-		AudioListener[] ala = FindObjectsOfType<AudioListener> ();
-		foreach (AudioListener alas in ala) {
-			alas.enabled = true;
+		AudioListener[] allAudioListeners = FindObjectsOfType<AudioListener> ();
+		foreach (AudioListener listener in allAudioListeners) {
+			listener.enabled = true;
 		}
 		ShowAds ();
 		Time.timeScale = 1;
