@@ -133,7 +133,7 @@ public class Scene
                 master.totalEnemy -= (int)Number(words[1]);
                 break;
             default:
-                MethodInfo button = ((object)master).GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                MethodInfo button = master.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 if (button == null)
                 {
                     Console.WriteLine("no button: " + words[0]);
